@@ -82,8 +82,8 @@ namespace CreateShortcuts
             shortcut2.Description = Description;
 
             // Save places the link inside a "MyCourts" subfolder of the Start-menu Programs
-            // folder; nothing here creates that subfolder, so it must already exist for the save
-            // to succeed.
+            // folder; that subfolder is created first if it is not there yet.
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(shortcutAddress));
             shortcut2.Save();
 
         }
