@@ -49,12 +49,9 @@ namespace CreateShortcuts
 
         static void CreateShortcut(string LinkName, string TargetPath, string Description)
         {
-            string wkDir = "";
-            System.IO.FileInfo fi;
-            fi = new System.IO.FileInfo(TargetPath);
             // The working directory is the folder holding the executable, e.g. the bin folder for
             // MyCourts.exe, so relative paths the program opens resolve there.
-            wkDir = fi.DirectoryName;
+            string wkDir = new System.IO.FileInfo(TargetPath).DirectoryName;
 
             WshShell shell = new IWshRuntimeLibrary.WshShell();
             // The desktop link is named from LinkName, e.g. "MyCourts" becomes "MyCourts.lnk"; an
